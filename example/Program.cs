@@ -35,7 +35,7 @@ public static class Program
 				{
 					goto default;
 				}
-				Engine.Pointer(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), true);
+				Engine.Pointer(float.Parse(words[1], CultureInfo.InvariantCulture), float.Parse(words[2], CultureInfo.InvariantCulture), words[0] == "down" || Input.GetMouseButton(0));
 				break;
 			case "up":
 				Engine.Pointer(Input.mousePosition.x, Input.mousePosition.y, false);

@@ -99,6 +99,8 @@ public class Scene
 		tutorial.effect1 = Effect(tutorial.sprite1.gameObject, -70, 2200);
 		tutorial.effect2 = Effect(tutorial.sprite2.gameObject, 70, 2200);
 		tutorial.line = Line(tut);
+		// Drawn as a dash between the dots while the line is shown.
+		GameController.UpdateTextMesh(tutorial.line.gameObject.AddComponent<tk2dTextMesh>(), "-");
 
 		game.scroll = scroll = Scroll("scroll", GameController.State.Menu, menu, 4);
 		game.scrollTut = scrollTut = Scroll("scrollTut", GameController.State.Tutorial, tut, 2);

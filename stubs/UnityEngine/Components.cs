@@ -59,7 +59,7 @@ namespace UnityEngine
 
 	public class LineRenderer : Component
 	{
-		private Vector3[] positions = new Vector3[0];
+		private Vector3[] positions = new Vector3[2];
 		private Color startColor, endColor;
 
 		public void SetVertexCount(int count)
