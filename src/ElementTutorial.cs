@@ -19,7 +19,12 @@ public class ElementTutorial : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		
+		if(Input.GetMouseButton(0)){
+			this.MoveListener();
+		}
+		if(Input.GetMouseButtonUp(0)){
+			this.UpListener();
+		}
 	}
 	
 	public void TouchDownListener(){

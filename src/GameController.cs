@@ -243,7 +243,7 @@ public class GameController : MonoBehaviour
         {
             tk2dUIAudioManager.Instance.Play(buttonSound);
             ga.analytics.TrackEvent("button_press", "post_facebook");
-            fbController.PostStatus("Connect Number", "My score is " + lastscore + " . Play with me", null);
+            fbController.PostStatus("Connect Number", "My score is " + lastscore + " . Play with me", FBCallBack);
         }
     }
     void FBCallBack(FBResult result)
@@ -503,15 +503,14 @@ public class GameController : MonoBehaviour
     public void PlaySoundDot()
     {
         // The first dotSounds.Length steps play the clips in order; after that the index wraps
-        // back once, e.g. with 5 clips a 7-tile chain plays clip 1. A chain longer than twice the
-        // clip count would index out of range.
+        // around, e.g. with 5 clips a 7-tile chain plays clip 1.
         if (matchedElements.Count <= dotSounds.Length)
         {
             tk2dUIAudioManager.Instance.Play(dotSounds[matchedElements.Count - 1]);
         }
         else
         {
-            tk2dUIAudioManager.Instance.Play(dotSounds[matchedElements.Count - dotSounds.Length - 1]);
+            tk2dUIAudioManager.Instance.Play(dotSounds[(matchedElements.Count - dotSounds.Length - 1) % dotSounds.Length]);
         }
     }
 
