@@ -19,7 +19,6 @@ public class Scene
 		camera.tag = "MainCamera";
 		camera.transform.position = new Vector3(0, 0, -10);
 		camera.AddComponent<Camera>();
-		Add<tk2dUIManager>("UIManager", null, 0, 0);
 		game = Add<GameController>("GameController", null, 0, 0);
 		GameObject prefabs = Node("Prefabs", null, 0, 0);
 		prefabs.SetActive(false);
@@ -104,6 +103,8 @@ public class Scene
 
 		game.scroll = scroll = Scroll("scroll", GameController.State.Menu, menu, 4);
 		game.scrollTut = scrollTut = Scroll("scrollTut", GameController.State.Tutorial, tut, 2);
+		// Updated after the scrollers, so that they see a release before a button's fade changes the state.
+		Add<tk2dUIManager>("UIManager", null, 0, 0);
 	}
 
 	private ScrollCamera Scroll(string name, GameController.State state, GameObject bar, int pages)
