@@ -8,9 +8,7 @@ public class Scene
 {
 	public readonly GameController game;
 	public readonly BoardController board;
-	public readonly ElementTutorial tutorial;
 	public readonly ScrollCamera scroll;
-	public readonly ScrollCamera scrollTut;
 
 	public Scene()
 	{
@@ -89,7 +87,7 @@ public class Scene
 		game.dotSounds = new AudioClip[] { new AudioClip("dot1"), new AudioClip("dot2"), new AudioClip("dot3"), new AudioClip("dot4"), new AudioClip("dot5") };
 		game.overSound = new AudioClip("over");
 
-		tutorial = Add<ElementTutorial>("ElementTutorial", tut, 0, 2200);
+		ElementTutorial tutorial = Add<ElementTutorial>("ElementTutorial", tut, 0, 2200);
 		tutorial.gameController = game;
 		tutorial.sprite1 = Text("dot1", tut, -70, 2200, "1").gameObject.AddComponent<tk2dSprite>();
 		tutorial.sprite1.gameObject.AddComponent<BoxCollider>().size = new Vector3(120, 120, 0);
@@ -102,7 +100,7 @@ public class Scene
 		GameController.UpdateTextMesh(tutorial.line.gameObject.AddComponent<tk2dTextMesh>(), "-");
 
 		game.scroll = scroll = Scroll("scroll", GameController.State.Menu, menu, 4);
-		game.scrollTut = scrollTut = Scroll("scrollTut", GameController.State.Tutorial, tut, 2);
+		game.scrollTut = Scroll("scrollTut", GameController.State.Tutorial, tut, 2);
 		// Updated after the scrollers, so that they see a release before a button's fade changes the state.
 		Add<tk2dUIManager>("UIManager", null, 0, 0);
 	}
