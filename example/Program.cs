@@ -43,7 +43,7 @@ public static class Program
 			case "click":
 				GameObject target = words.Length == 2 ? GameObject.Find(words[1]) : null;
 				Vector3 at = target == null ? default : ToScreen(target.transform.position);
-				if (target == null || at.x < 0 || at.x > Screen.width || at.y < 0 || at.y > Screen.height)
+				if (target == null || !OnScreen(at))
 				{
 					return string.Join(" ", words.Skip(1)) + " is not on screen";
 				}
@@ -67,11 +67,16 @@ public static class Program
 		Vector3 camera = Camera.main.transform.position;
 		var rows = UnityEngine.Object.FindObjectsOfType<tk2dTextMesh>()
 			.Select(mesh => (mesh.shownText, at: ToScreen(mesh.transform.position)))
-			.Where(mesh => mesh.shownText != string.Empty && mesh.at.x >= 0 && mesh.at.x <= Screen.width && mesh.at.y >= 0 && mesh.at.y <= Screen.height)
+			.Where(mesh => mesh.shownText != string.Empty && OnScreen(mesh.at))
 			.GroupBy(mesh => MathF.Round(mesh.at.y))
 			.OrderByDescending(row => row.Key)
 			.Select(row => string.Join(" ", row.OrderBy(mesh => mesh.at.x).Select(mesh => mesh.shownText)));
 		return "camera " + camera.x + " " + camera.y + Environment.NewLine + string.Join(Environment.NewLine, rows);
+	}
+
+	private static bool OnScreen(Vector3 at)
+	{
+		return at.x >= 0 && at.x <= Screen.width && at.y >= 0 && at.y <= Screen.height;
 	}
 
 	private static Vector3 ToScreen(Vector3 world)
