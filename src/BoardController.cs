@@ -25,6 +25,7 @@ public class BoardController : MonoBehaviour {
 				GameObject.Destroy(el.gameObject);
 			}
 		}
+		this.boardElements = new Element[4,4];
 		Vector3 startCreatePos = new Vector3 (-210, -210, 0);
 		startCreatePos += offSetOriginBoard;
 		for (int row=0; row < 4; row++) {

@@ -22,6 +22,7 @@ public class EffectCircle : MonoBehaviour {
 			else{
 				this.transform.localScale = new Vector3(0.8f,0.8f,0.8f);
 				this.isStart = false;
+				this.alpha = 1;
 				this.sprite.color = new Color(sprite.color.r, sprite.color.g, sprite.color.b,1);
 			}
 		}

@@ -89,6 +89,7 @@ public class FBController : MonoBehaviour {
 			FB.Feed( string.Empty, link, param ["nameLink"],string.Empty ,
 			        param ["message"],  string.Empty,  string.Empty,string.Empty,string.Empty, string.Empty, null,
 			        callback);
+			isPosted = true;
 		}
 	}
 }

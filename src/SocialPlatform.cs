@@ -16,7 +16,7 @@ public class SocialPlatform : MonoBehaviour {
 		PlayGamesPlatform.Activate ();
 	}
 	
-	public static void Login(){
+	public static void Login(System.Action<bool> onLogin){
 		Social.localUser.Authenticate((bool success) => {
 			
 			if (success) {
@@ -29,17 +29,19 @@ public class SocialPlatform : MonoBehaviour {
 			else{
 				Debug.Log("Authentication failed");
 			}
+			onLogin(success);
 		});
 	}
 	
 	/// <summary>
-	/// Authenticate answers through a callback, so the ReportScore right after it sends only if the
-	/// user was already signed in.
+	/// Authenticate answers through a callback, so the score is reported and the leaderboard shown
+	/// once it has answered.
 	/// </summary>
 	public static void OpenLeaderboard(int score, string leaderboardID){
-		Login ();
-		ReportScore (score, leaderboardID);
-		Social.ShowLeaderboardUI ();
+		Login ((bool success) => {
+			ReportScore (score, leaderboardID);
+			Social.ShowLeaderboardUI ();
+		});
 	}	
 	public static void OpenAppInStore(){
 		Application.OpenURL ("market://details?id=" + LMConfig.appid + string.Empty);

@@ -232,8 +232,9 @@ public class GameTests : IDisposable
 		Program.Run("click btnPause");
 		Swipe(200, 400);
 		Program.Run("click btnShareFB");
+		Program.Run("click btnShareFB");
 
-		Assert.Matches("Facebook post: .*My score is 37 ", output.ToString());
+		Assert.Single(Regex.Matches(output.ToString(), "Facebook post: .*My score is 37 "));
 		Assert.Contains("event function_called publish_facebook_delegate success", output.ToString());
 	}
 

@@ -1,7 +1,7 @@
 // Stand-in for the Google Play Games plug-in: PlayGamesPlatform routes Social to the client that
 // PlayGamesClientFactory picks. DummyClient stands in for the editor (sign-in fails); AndroidClient for
-// Play services on the phone (a local player signs in, the best score per leaderboard is kept, and the
-// leaderboard UI prints them).
+// Play services on the phone (a local player signs in a frame after asking, the best score per
+// leaderboard is kept, and the leaderboard UI prints them).
 using System;
 using System.Collections.Generic;
 using GooglePlayGames.BasicApi;
@@ -64,8 +64,11 @@ namespace GooglePlayGames.Android
 
 		public void Authenticate(Action<bool> callback)
 		{
-			signedIn = true;
-			callback(true);
+			new GameObject("PlayGamesSignIn").AddComponent<SignIn>().answer = () =>
+			{
+				signedIn = true;
+				callback(true);
+			};
 		}
 
 		public bool IsAuthenticated()
@@ -104,6 +107,18 @@ namespace GooglePlayGames.Android
 
 namespace GooglePlayGames
 {
+	// Runs a sign-in's answer in the frame after it was asked for, as the service answers later.
+	public class SignIn : MonoBehaviour
+	{
+		public Action answer;
+
+		void Update()
+		{
+			answer();
+			Destroy(gameObject);
+		}
+	}
+
 	public class PlayGamesPlatform : ISocialPlatform
 	{
 		public static bool DebugLogEnabled;
