@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class BoardController : MonoBehaviour {
 	public const int WIDTH_SCREEN = 640;
-	public const int HIEGHT_SCREEN = 960;
+	public const int HEIGHT_SCREEN = 960;
 	public const int COL_BOARD = 4;
 	public const int ROW_BOARD = 4;
 	public const int DISTANCE_CELL = 140;
@@ -49,7 +49,7 @@ public class BoardController : MonoBehaviour {
 		el.gameController = this.gameController;
 		// A new dot takes 1 or 2, whichever is rarer among the dots already placed. A tie,
 		// including the first cell, picks at random; Random.Range(1,3) excludes 3.
-		int first = 0;
+		int newValue = 0;
 		int countFirst = 0;
 		int countSecond = 0;
 		foreach(Element element in this.boardElements){
@@ -63,15 +63,15 @@ public class BoardController : MonoBehaviour {
 			}
 		}
 		if(countFirst > countSecond){
-			first = 2;
+			newValue = 2;
 		}
 		else if(countSecond > countFirst){
-			first = 1;
+			newValue = 1;
 		}
 		else{
-			first = UnityEngine.Random.Range(1,3);
+			newValue = UnityEngine.Random.Range(1,3);
 		}
-		el.valueElement = first;
+		el.valueElement = newValue;
 		el.col = col;
 		el.row = row;
 		boardElements[col,row] = el;

@@ -284,7 +284,7 @@ public class GameController : MonoBehaviour
         {
             obj.SetActive(true);
         }
-        RefeshBestScore();
+        RefreshBestScore();
 		scroll.UpdatePage(2);
     }
 
@@ -367,7 +367,7 @@ public class GameController : MonoBehaviour
         UpdateTextMesh(overBest, best + string.Empty);
         PlayerPrefs.SetInt("lastscore", lastscore);
         PlayerPrefs.SetInt("best", best);
-        RefeshBestScore();
+        RefreshBestScore();
         SetupNewGame();
         scroll.UpdatePage(1);
     }
@@ -550,9 +550,9 @@ public class GameController : MonoBehaviour
         return false;
     }
 
-    public void CheckMoveAElelemt(int col, int row)
+    public void CheckMoveAElement(int col, int row)
     {
-        Debug.Log("CheckMoveAElelemt col:" + col + " - row:" + row);
+        Debug.Log("CheckMoveAElement col:" + col + " - row:" + row);
         if (boardController.boardElements[col, row] == null)
         {
             //check next
@@ -621,7 +621,7 @@ public class GameController : MonoBehaviour
             {
                 for (int j = 0; j < 4; j++)
                 {
-                    CheckMoveAElelemt(j, i);
+                    CheckMoveAElement(j, i);
                 }
             }
         }
@@ -717,7 +717,7 @@ public class GameController : MonoBehaviour
         }
     }
 
-    public void RefeshBestScore()
+    public void RefreshBestScore()
     {
         UpdateTextMesh(overBest, best + string.Empty);
         UpdateTextMesh(bestBestScore, best + string.Empty);

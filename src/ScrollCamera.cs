@@ -4,7 +4,7 @@ using System.Collections;
 public class ScrollCamera : MonoBehaviour {
 
     public GameController gameController;
-    private Vector3 buffVector;
+    private Vector3 touchDownPosition;
     private bool isTouchDown;
     public int curPage = 1;
     public int maxPage = 4;
@@ -23,7 +23,7 @@ public class ScrollCamera : MonoBehaviour {
         {
             if (Input.GetMouseButtonDown(0))
             {
-                buffVector = Camera.main.ScreenToWorldPoint(Input.mousePosition);
+                touchDownPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
                 isTouchDown = true;
             }
             if (isTouchDown)
@@ -32,7 +32,7 @@ public class ScrollCamera : MonoBehaviour {
 
                 // A drag of more than 50 world units to the left moves one page right (camera +700
                 // x), and a drag to the right moves one page left, within pages 1 to maxPage.
-                if (curPos.x < buffVector.x - 50 && curPage < maxPage)
+                if (curPos.x < touchDownPosition.x - 50 && curPage < maxPage)
                 {
                     tk2dUIAudioManager.Instance.Play(swipeSound);
                     isTouchDown = false;
@@ -50,7 +50,7 @@ public class ScrollCamera : MonoBehaviour {
                     curPage++;
                     UpdatePage(curPage);
                 }
-                if (curPos.x > buffVector.x + 50 && curPage > 1)
+                if (curPos.x > touchDownPosition.x + 50 && curPage > 1)
                 {
                     tk2dUIAudioManager.Instance.Play(swipeSound);
                     isTouchDown = false;

@@ -5,7 +5,7 @@ public class WhiteEffect : MonoBehaviour
     private bool isUp = true;
     private float alpha;
     public tk2dSlicedSprite sprite;
-    private MidleDelegate midD;
+    private MiddleDelegate midD;
     private EndDelegate endD;
     public GameController gameController;
     // Use this for initialization
@@ -53,7 +53,7 @@ public class WhiteEffect : MonoBehaviour
         }
     }
 
-    public void StartEffect(MidleDelegate midD, EndDelegate endD)
+    public void StartEffect(MiddleDelegate midD, EndDelegate endD)
     {
         // A second call while a fade is running is ignored, so the callbacks of the first fade are
         // kept. The state stays Effect until one of the end callbacks sets a new one.
@@ -69,7 +69,7 @@ public class WhiteEffect : MonoBehaviour
         }
     }
 
-    public delegate void MidleDelegate();
+    public delegate void MiddleDelegate();
     public delegate void EndDelegate();
     private void UpdateSprite()
     {
