@@ -3,7 +3,7 @@ using UnityEngine;
 public class BoardBest : MonoBehaviour {
 	public GameObject prefabElement;
 	public Vector3 offSetOriginBoard;
-	public ElementBest[,] boardElements = new ElementBest[4, 4];
+	public ElementBest[,] boardElements = new ElementBest[BoardController.COL_BOARD, BoardController.ROW_BOARD];
 	
 	void Start () {
 		this.InitBoard ();
@@ -16,15 +16,15 @@ public class BoardBest : MonoBehaviour {
 	public void InitBoard(){
 		Vector3 startCreatePos = new Vector3 (-210, -210, 0);
 		startCreatePos += offSetOriginBoard;
-		for (int row=0; row < 4; row++) {
-			for(int col = 0; col < 4; col ++){
+		for (int row=0; row < BoardController.ROW_BOARD; row++) {
+			for(int col = 0; col < BoardController.COL_BOARD; col ++){
 				//Create a new element at this position.
 				this.CreateElement(startCreatePos + new Vector3 (0,0,-0.1f),col,row);
 				//Shift drawing location to the right for next object.
-				startCreatePos += new Vector3(140,0,0);
+				startCreatePos += new Vector3(BoardController.DISTANCE_CELL,0,0);
 			}
 			//Shift drawing location up for next row.
-			startCreatePos += new Vector3(-560,140,0);
+			startCreatePos += new Vector3(-560,BoardController.DISTANCE_CELL,0);
 		}
 	}
 	

@@ -8,8 +8,8 @@ public class BoardController : MonoBehaviour {
 	public const int DISTANCE_CELL = 140;
 	public Vector3 offSetOriginBoard;
 	public GameObject prefabElement;
-	public Element[,] boardElements = new Element[4,4];
-	public Vector3[,] boardCellPos = new Vector3[4,4];
+	public Element[,] boardElements = new Element[COL_BOARD,ROW_BOARD];
+	public Vector3[,] boardCellPos = new Vector3[COL_BOARD,ROW_BOARD];
 	public GameController gameController;
 
 	void Start () {
@@ -25,19 +25,19 @@ public class BoardController : MonoBehaviour {
 				GameObject.Destroy(el.gameObject);
 			}
 		}
-		this.boardElements = new Element[4,4];
+		this.boardElements = new Element[COL_BOARD,ROW_BOARD];
 		Vector3 startCreatePos = new Vector3 (-210, -210, 0);
 		startCreatePos += offSetOriginBoard;
-		for (int row=0; row < 4; row++) {
-			for(int col = 0; col < 4; col ++){
+		for (int row=0; row < ROW_BOARD; row++) {
+			for(int col = 0; col < COL_BOARD; col ++){
 				//Create a new element at this position.
 				this.CreateElement(startCreatePos + new Vector3 (0,0,-0.1f),col,row);
 				this.boardCellPos[col,row] = startCreatePos + new Vector3 (0,0,-0.1f);
 				//Shift drawing location to the right for next object.
-				startCreatePos += new Vector3(140,0,0);
+				startCreatePos += new Vector3(DISTANCE_CELL,0,0);
 			}
 			//Shift drawing location up for next row.
-			startCreatePos += new Vector3(-560,140,0);
+			startCreatePos += new Vector3(-560,DISTANCE_CELL,0);
 		}
 		gameController.state = GameController.State.Control;
 	}

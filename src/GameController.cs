@@ -23,7 +23,7 @@ public class GameController : MonoBehaviour
     public int countDestroyedElement;
     public int countMustMoveElement;
     public int countMovedElement ;
-    public int[] countCreatedElements = new int[4];
+    public int[] countCreatedElements = new int[BoardController.COL_BOARD];
     private int score;
     private int best;
     private int lastscore;
@@ -122,7 +122,7 @@ public class GameController : MonoBehaviour
         score = 0;
         UpdateTextMesh(textScore, score + string.Empty);
         matchedElements = new List<Element>();
-        countCreatedElements = new int[4];
+        countCreatedElements = new int[BoardController.COL_BOARD];
         boardController.InitBoard();
         ga.analytics.TrackEvent("function_called", "create_newgame");
     }
@@ -537,9 +537,9 @@ public class GameController : MonoBehaviour
     public bool CheckHasNullElement()
     {
         Debug.Log("CheckHasNullElement");
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < BoardController.ROW_BOARD; i++)
         {
-            for (int j = 0; j < 4; j++)
+            for (int j = 0; j < BoardController.COL_BOARD; j++)
             {
                 if (boardController.boardElements[j, i] == null)
                 {
@@ -571,7 +571,7 @@ public class GameController : MonoBehaviour
                 // Each new tile in a column starts 140 units higher than the one before, so
                 // several tiles created for the same column stack above the board instead of
                 // overlapping.
-                boardController.CreateElement(boardController.boardCellPos[col, row] + new Vector3(0, 140 * countCreatedElements[col], 0), col, row);
+                boardController.CreateElement(boardController.boardCellPos[col, row] + new Vector3(0, BoardController.DISTANCE_CELL * countCreatedElements[col], 0), col, row);
                 boardController.boardElements[col, row].AddPositionMove(boardController.boardCellPos[col, row]);
             }
         }
@@ -593,9 +593,9 @@ public class GameController : MonoBehaviour
     {
         Debug.Log("MoveAllElement");
         countMovedElement = 0;
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < BoardController.ROW_BOARD; i++)
         {
-            for (int j = 0; j < 4; j++)
+            for (int j = 0; j < BoardController.COL_BOARD; j++)
             {
                 if (boardController.boardElements[j, i] != null)
                 {
@@ -609,7 +609,7 @@ public class GameController : MonoBehaviour
     {
         Debug.Log("CreateNewElements");
         countMustMoveElement = 0;
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < BoardController.COL_BOARD; i++)
         {
             countCreatedElements[i] = 0;
         }
@@ -617,9 +617,9 @@ public class GameController : MonoBehaviour
         // full sweep repeats until no cell is empty.
         while (CheckHasNullElement())
         {
-            for (int i = 0; i < 4; i++)
+            for (int i = 0; i < BoardController.ROW_BOARD; i++)
             {
-                for (int j = 0; j < 4; j++)
+                for (int j = 0; j < BoardController.COL_BOARD; j++)
                 {
                     CheckMoveAElement(j, i);
                 }
@@ -698,9 +698,9 @@ public class GameController : MonoBehaviour
 
     public void SaveBestScore()
     {
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < BoardController.ROW_BOARD; i++)
         {
-            for (int j = 0; j < 4; j++)
+            for (int j = 0; j < BoardController.COL_BOARD; j++)
             {
                 if (boardController.boardElements[j, i] != null)
                 {
@@ -721,9 +721,9 @@ public class GameController : MonoBehaviour
     {
         UpdateTextMesh(overBest, best + string.Empty);
         UpdateTextMesh(bestBestScore, best + string.Empty);
-        for (int i = 0; i < 4; i++)
+        for (int i = 0; i < BoardController.ROW_BOARD; i++)
         {
-            for (int j = 0; j < 4; j++)
+            for (int j = 0; j < BoardController.COL_BOARD; j++)
             {
                 boardBest.boardElements[j, i].Init();
             }
