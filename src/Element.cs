@@ -53,7 +53,7 @@ public class Element : MonoBehaviour {
 		}
 		this.line.SetColors(this.sprite.color,this.sprite.color);
 		this.effect.UpdateSprite(this.sprite.color);
-		GameController.UpdateTextMesh (this.textMesh, this.valueElement + string.Empty);
+		GameController.UpdateTextMesh (this.textMesh, this.valueElement.ToString());
 	}
 	
 	/// <summary>

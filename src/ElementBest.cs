@@ -33,7 +33,7 @@ public class ElementBest : MonoBehaviour {
 		else if(this.valueElement > this.elementPrefab.colors.Length){
 			this.sprite.color = this.elementPrefab.colors [this.elementPrefab.colors.Length-1];
 		}
-		GameController.UpdateTextMesh (this.textMesh, this.valueElement + string.Empty);
+		GameController.UpdateTextMesh (this.textMesh, this.valueElement.ToString());
 	}
 
 	// Update is called once per frame

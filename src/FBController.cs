@@ -84,11 +84,9 @@ public class FBController : MonoBehaviour {
 		FbDebug.Log("Logged in. ID: " + FB.UserId);
 		// Nothing is posted while isPosted is set; ResetPostedFB clears it.
 		if (!isPosted) {
-			string link = param["link"];
-			Facebook.FacebookDelegate callback = this.callback;
-			FB.Feed( string.Empty, link, param ["nameLink"],string.Empty ,
+			FB.Feed( string.Empty, param ["link"], param ["nameLink"],string.Empty ,
 			        param ["message"],  string.Empty,  string.Empty,string.Empty,string.Empty, string.Empty, null,
-			        callback);
+			        this.callback);
 			isPosted = true;
 		}
 	}

@@ -84,7 +84,7 @@ public class GameController : MonoBehaviour
         {
             lastscore = 0;                                                                      
         }
-        UpdateTextMesh(overScore, lastscore + string.Empty);
+        UpdateTextMesh(overScore, lastscore.ToString());
         //best score
         if (PlayerPrefs.HasKey("best"))
         {
@@ -94,8 +94,8 @@ public class GameController : MonoBehaviour
         {
             best = 0;
         }
-        UpdateTextMesh(overBest, best + string.Empty);
-        UpdateTextMesh(bestBestScore, best + string.Empty);
+        UpdateTextMesh(overBest, best.ToString());
+        UpdateTextMesh(bestBestScore, best.ToString());
 		// On first launch (no "first" key) the camera opens on the tutorial at y 2200;
 		// ButtonEndTutorial sets the key.
 		if(!PlayerPrefs.HasKey("first")){
@@ -120,7 +120,7 @@ public class GameController : MonoBehaviour
         fbController.ResetPostedFB();
         AdMobController.ShowNewBanner();
         score = 0;
-        UpdateTextMesh(textScore, score + string.Empty);
+        UpdateTextMesh(textScore, score.ToString());
         matchedElements = new List<Element>();
         countCreatedElements = new int[BoardController.COL_BOARD];
         boardController.InitBoard();
@@ -152,7 +152,7 @@ public class GameController : MonoBehaviour
         }
 
         //ingame ui
-        UpdateTextMesh(textScore, score + string.Empty);
+        UpdateTextMesh(textScore, score.ToString());
     }
 
     public void ButtonRetryListener()
@@ -363,8 +363,8 @@ public class GameController : MonoBehaviour
 
         lastscore = score;
         //update last score
-        UpdateTextMesh(overScore, lastscore + string.Empty);
-        UpdateTextMesh(overBest, best + string.Empty);
+        UpdateTextMesh(overScore, lastscore.ToString());
+        UpdateTextMesh(overBest, best.ToString());
         PlayerPrefs.SetInt("lastscore", lastscore);
         PlayerPrefs.SetInt("best", best);
         RefreshBestScore();
@@ -719,8 +719,8 @@ public class GameController : MonoBehaviour
 
     public void RefreshBestScore()
     {
-        UpdateTextMesh(overBest, best + string.Empty);
-        UpdateTextMesh(bestBestScore, best + string.Empty);
+        UpdateTextMesh(overBest, best.ToString());
+        UpdateTextMesh(bestBestScore, best.ToString());
         for (int i = 0; i < BoardController.ROW_BOARD; i++)
         {
             for (int j = 0; j < BoardController.COL_BOARD; j++)

@@ -4,10 +4,6 @@ using UnityEngine.SocialPlatforms;
 
 
 public class SocialPlatform : MonoBehaviour {
-	public SocialPlatform()
-	{
-	}
-	
 	// Use this for initialization
 	void Start () {
 		// Activate has to run before Login or any leaderboard call, so that Social routes to Play
@@ -44,7 +40,7 @@ public class SocialPlatform : MonoBehaviour {
 		});
 	}	
 	public static void OpenAppInStore(){
-		Application.OpenURL ("market://details?id=" + LMConfig.appid + string.Empty);
+		Application.OpenURL ("market://details?id=" + LMConfig.appid);
 	}
 	
 	public static void OpenPublisherPageInStore(){

@@ -6,11 +6,6 @@ namespace GooglePlayGames
 {
 	internal class PlayGamesClientFactory
 	{
-		public PlayGamesClientFactory()
-		{
-		}
-
-		
 		/// <summary>
 		/// Inside the editor a DummyClient stands in; every other build gets an AndroidClient.
 		/// </summary>

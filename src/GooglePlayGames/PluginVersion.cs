@@ -10,10 +10,5 @@ namespace GooglePlayGames
 		public const string VersionString = "0.9.02";
 
 		public const long MinGmsCoreVersionCode = 4452000;
-
-		public PluginVersion()
-		{
-		}
-		
 	}
 }
