@@ -133,7 +133,7 @@ public class GameController : MonoBehaviour
         GameInput();
         // Destroy and MoveElement wait for the element animations to report in through
         // countDestroyedElement and countMovedElement before moving on.
-        if (state == State.Destroy)//Recheck
+        if (state == State.Destroy)
         {
             if (countDestroyedElement == matchedElements.Count)
             {
@@ -142,7 +142,7 @@ public class GameController : MonoBehaviour
                 CreateNewElements();
             }
         }
-        else if (state == State.MoveElement)//Recheck
+        else if (state == State.MoveElement)
         {
             if (countMovedElement == countMustMoveElement)
             {
@@ -463,8 +463,8 @@ public class GameController : MonoBehaviour
 
     public void MoveListener()
     {
-        // A chain only grows once it has a first tile; nothing shown here adds that first tile, so
-        // adding the first tile on touch-down must be done elsewhere.
+        // A chain only grows once it has a first tile, which Element.TouchDownListener adds on
+        // touch-down.
         if (matchedElements.Count > 0)
         {
             Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
